@@ -1,0 +1,175 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Media;
+using Microsoft.Win32;
+using ZenleLia.Helper;
+using System.Diagnostics;
+using System.Threading;
+
+namespace ZenleLia.Pages
+{
+    /// <summary>
+    /// BackgroundCheck.xaml 的交互逻辑
+    /// </summary>
+    public partial class BackgroundCheck : Page
+    {
+        public BackgroundCheck()
+        {
+            InitializeComponent();
+
+            ThreadStart starter = new ThreadStart(UpdateUI);
+            Thread thread = new Thread(starter);
+            thread.Start();
+        }
+        public List<string> repairItem = new List<string>();
+        public void UpdateUI()
+        {
+            repairItem.Clear();
+            System.Threading.Thread.Sleep(2000);
+            DelegateUpdate(() =>
+            {
+                RegistryKey objSubKey = Registry.ClassesRoot.OpenSubKey("ShockwaveFlash.ShockwaveFlash");
+                if (objSubKey != null)
+                {
+                    btn_Flash.Content = "";
+                    Style buttonStyle = (Style)FindResource("NormalButton");
+                    btn_Flash.Style = buttonStyle;
+                }
+                else
+                {
+                    repairItem.Add("Flash");
+                    btn_Flash.Content = "Repair";
+                    Style buttonStyle = (Style)FindResource("RedButtionStyle");
+                    btn_Flash.Style = buttonStyle;
+                }
+                RegistryKey vc64 = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\DevDiv\VC\Servicing");
+                if (vc64 != null)
+                {
+                    btn_VC.Content = "";
+                    Style buttonStyle = (Style)FindResource("NormalButton");
+                    btn_VC.Style = buttonStyle;
+                }
+                else
+                {
+                    repairItem.Add("VC");
+                    btn_VC.Content = "Repair";
+                    Style buttonStyle = (Style)FindResource("RedButtionStyle");
+                    btn_VC.Style = buttonStyle;
+                }
+                int broad = PritaVelToolHelper.GetAudioPlayDeviceCount();
+                int record = PritaVelToolHelper.GetAudioRecordDeviceCount();
+                if (broad > 0)
+                {
+                    btn_Broad.Content = "";
+                    Style buttonStyle = (Style)FindResource("NormalButton");
+                    btn_Broad.Style = buttonStyle;
+                }
+                else
+                {
+                    repairItem.Add("AudioPlay");
+                    btn_Broad.Content = "Repair";
+                    Style buttonStyle = (Style)FindResource("RedButtionStyle");
+                    btn_Broad.Style = buttonStyle;
+                }
+                if (record > 0)
+                {
+                    btn_Record.Content = "";
+                    Style buttonStyle = (Style)FindResource("NormalButton");
+                    btn_Record.Style = buttonStyle;
+                }
+                else
+                {
+                    repairItem.Add("AudioRecord");
+                    btn_Record.Content = "Repair";
+                    Style buttonStyle = (Style)FindResource("RedButtionStyle");
+                    btn_Record.Style = buttonStyle;
+                }
+
+                if (repairItem.Count < 1)
+                {
+                    text_info.Foreground = new SolidColorBrush(Colors.Black);
+                    text_info.Text = "Background Check Complete! " + repairItem.Count + " items needs repairing.";
+                }
+                else
+                {
+                    text_info.Foreground = new SolidColorBrush(Colors.Red);
+                    text_info.Text = "Background Check Complete! " + repairItem.Count + " items needs repairing.";
+                }
+                btn_Test.Content = "Test";
+                Style buttonStyle1 = (Style)FindResource("GreenButtionStyle");
+                btn_Test.Style = buttonStyle1;
+                TaskBar.Visibility = Visibility.Hidden;
+            });
+        }
+        private void test_click(object sender, RoutedEventArgs e)
+        {
+            Button button = sender as Button;
+            if (button.Content.ToString() == "Test")
+            {
+                
+                text_info.Foreground = new SolidColorBrush(Colors.Black);
+                text_info.Text = "Testing...";
+                btn_Test.Content = "Cancel";
+                Style buttonStyle = (Style)FindResource("RedButtionStyle");
+                btn_Test.Style = buttonStyle;
+                TaskBar.Visibility = Visibility.Visible;
+
+                ThreadStart starter = new ThreadStart(UpdateUI);
+                Thread thread = new Thread(starter);
+                thread.Start();
+            }
+            else
+            {
+                btn_Test.Content = "Test";
+                Style buttonStyle = (Style)FindResource("GreenButtionStyle");
+                btn_Test.Style = buttonStyle;
+                TaskBar.Visibility = Visibility.Hidden;
+            }
+
+        }
+        private void DelegateUpdate(Action mi)
+        {
+            try
+            {
+                Dispatcher.Invoke(mi);
+            }
+            catch
+            {
+            }
+        }
+
+        private void Repair_Click(object sender, RoutedEventArgs e)
+        {
+            Button button = sender as Button;
+            if (button.Content.ToString() == "")
+            {
+            }
+            else
+            {
+                switch (button.Name)
+                {
+                    case "btn_Flash":
+                        Process.Start(new ProcessStartInfo("https://www.flash.cn/cdm/latest/flashplayerax_install_cn.exe"));
+                        break;
+                    case "btn_VC":
+                        Process.Start(new ProcessStartInfo("http://downloads.vendor.example/Driver/vc2015_redist.x86.exe"));
+                        break;
+                    case "btn_Record":
+                        PritaVelToolHelper.ShowAudioRecordDevice();
+                        break;
+                    case "btn_Broad":
+                        PritaVelToolHelper.showAudioPlayDevice();
+                        break;
+                    default:
+                        break;
+                }
+               
+            }
+
+        }
+    }
+}
