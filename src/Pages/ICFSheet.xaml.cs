@@ -103,7 +103,7 @@ namespace ZenleLia.Pages
             {
                 ScalerInfo asr = new ScalerInfo
                 {
-                    Sex = (bool)rb_Female.IsChecked == true ? ICFSex.Female : ICFSex.Male,
+                    Sex = (bool)rb_Female.IsChecked == true ? ICFSex.female : ICFSex.male,
                     Age = Convert.ToInt32((btn_ValuationDate.DisplayDate - btn_Birthday.DisplayDate).Days) / 365,
                     ProjectList = GetProjectList()
                 };
