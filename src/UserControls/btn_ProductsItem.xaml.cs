@@ -468,7 +468,7 @@ namespace ZenleLia.UserControls
 
             if (_IsExecutingTraining) return;
 
-            if (CurStateTraining == LoadState.InDownloadQueue || CurStateTraining == LoadState.ToBeUpdated || CurStateTraining == LoadState.Paused)
+            if (CurStateTraining == LoadState.Unload || CurStateTraining == LoadState.InDownloadQueue || CurStateTraining == LoadState.ToBeUpdated || CurStateTraining == LoadState.Paused)
             {
                 //判断下载文件的容量
                 if (!RecordHelper.HasEnoughCapacity())
