@@ -4,10 +4,8 @@ using System.Windows.Controls;
 using System.Windows.Navigation;
 using System.Windows.Resources;
 using System.Windows.Threading;
-using ZenleLia.Annotations;
 using ZenleLia.Enums;
 using ZenleLia.Model;
-using MahApps.Metro.Controls;
 
 namespace ZenleLia.Helper
 {

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Diagnostics;
 using System.Reflection;
-using MahApps.Metro.Controls.Dialogs;
 using System.Runtime.InteropServices;
 using System.Management;
 using System.Windows;
