@@ -72,7 +72,9 @@ namespace ZenleLia.Stubs
             }
             catch (Exception ex)
             {
-                Answer(context, 500, ex.Message);
+                // 应答已开始（客户端取消下载）时不能再改状态码，只断开该连接
+                try { Answer(context, 500, ex.Message); }
+                catch (Exception) { context.Response.Abort(); }
             }
         }
 
