@@ -17,11 +17,16 @@ namespace ZenleLia.Helper
         public List<string> GetObjectUrls(string bucketName, string prefix)
         {
             string bucketUrl = InnerConstValue.Endpoint + "/" + bucketName + "/";
-            string xml = WebHelper.Get(bucketUrl + "?prefix=" + Uri.EscapeDataString(prefix));
-            if (xml == null) return new List<string>();
-            return XDocument.Parse(xml).Root.Elements("Contents")
-                .Select(m => bucketUrl + (string)m.Element("Key"))
-                .ToList();
+            List<string> keys = new List<string>();
+            XElement root;
+            do//列表被截断时从最后一个对象之后继续列出
+            {
+                string xml = WebHelper.Get(bucketUrl + "?prefix=" + Uri.EscapeDataString(prefix) + "&marker=" + Uri.EscapeDataString(keys.LastOrDefault() ?? ""));
+                if (xml == null) return new List<string>();
+                root = XDocument.Parse(xml).Root;
+                keys.AddRange(root.Elements("Contents").Select(m => (string)m.Element("Key")));
+            } while ((string)root.Element("IsTruncated") == "true");
+            return keys.Select(m => bucketUrl + m).ToList();
         }
     }
 }

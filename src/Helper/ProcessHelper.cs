@@ -115,12 +115,18 @@ namespace ZenleLia.Helper
                 {
                     Process[] processes = GetProcessesByName(INFO);
 
-                    Array.ForEach(processes, p => p.Kill());
+                    try
+                    {
+                        Array.ForEach(processes, p => p.Kill());
+                    }
+                    catch (Exception)
+                    {
+                    }
                 }
             }
             if (pname == "ZenleLia.vshost")
             {
-                pname = "ZenleLia.exe";
+                pname = "ZenleLia";
             }
             Process[] process = GetProcessesByName(pname);
             try

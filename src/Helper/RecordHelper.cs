@@ -192,13 +192,15 @@ namespace ZenleLia.Helper
                 catch (Exception ex)
                 {
                     System.Diagnostics.Debug.WriteLine(ex.ToString());
+                    return string.Empty;
                 }
                 return avatarPath;
             }
 
             try
             {
-                using (var img = Image.FromStream(WebRequest.Create(account.AvatarPath).GetResponse().GetResponseStream()))
+                using (var response = WebRequest.Create(account.AvatarPath).GetResponse())
+                using (var img = Image.FromStream(response.GetResponseStream()))
                 {
                     img.Save(avatarPath);
                     return avatarPath;
@@ -294,7 +296,7 @@ namespace ZenleLia.Helper
                 .Where(m => m.Name.StartsWith(curdriver))
                 .FirstOrDefault();
 
-            if (curdir.TotalFreeSpace > 5 * 1024L * 1024L * 1024L)
+            if (curdir == null || curdir.TotalFreeSpace > 5 * 1024L * 1024L * 1024L)
             {
                 return true;
             }
@@ -308,9 +310,11 @@ namespace ZenleLia.Helper
                 rehab.ID + "_" + Path.GetFileName(rehab.Thumbnail));
             if (!File.Exists(filepath))
             {
-                Stream stream = WebRequest.Create(rehab.Thumbnail).GetResponse().GetResponseStream();
-                Image img = Image.FromStream(stream);
-                img.Save(filepath);
+                using (WebResponse response = WebRequest.Create(rehab.Thumbnail).GetResponse())
+                using (Image img = Image.FromStream(response.GetResponseStream()))
+                {
+                    img.Save(filepath);
+                }
             }
             return filepath;
         }
@@ -356,12 +360,12 @@ namespace ZenleLia.Helper
 
         public static bool SaveRehabilitationLocalVersion(RehabilitationVersion v)
         {
-            if (!File.Exists(RehabilitationLocalVersionPath)) { File.Create(RehabilitationLocalVersionPath).Dispose(); }
-            var versionList = GetRehabilitationLocalVersion();
-            versionList.RemoveAll(m => m.ID == v.ID);
-            versionList.Add(v);
             lock (_RehabLock)
             {
+                if (!File.Exists(RehabilitationLocalVersionPath)) { File.Create(RehabilitationLocalVersionPath).Dispose(); }
+                var versionList = GetRehabilitationLocalVersion();
+                versionList.RemoveAll(m => m.ID == v.ID);
+                versionList.Add(v);
                 using (StreamWriter sw = new StreamWriter(RehabilitationLocalVersionPath))
                 {
                     sw.Write(Newtonsoft.Json.JsonConvert.SerializeObject(versionList));

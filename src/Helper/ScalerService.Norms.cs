@@ -79,7 +79,8 @@ namespace ZenleLia.Helper
             foreach (ICFSex sex in new[] { ICFSex.male, ICFSex.female })
             {
                 double? min = Limit(norm.Min, band, sex), max = Limit(norm.Max, band, sex);
-                bool sameForBoth = min == Limit(norm.Min, band, ICFSex.female) && max == Limit(norm.Max, band, ICFSex.female);
+                ICFSex other = sex == ICFSex.male ? ICFSex.female : ICFSex.male;
+                bool sameForBoth = min == Limit(norm.Min, band, other) && max == Limit(norm.Max, band, other);
                 ICFSex? nodeSex = sameForBoth ? (ICFSex?)null : sex;
                 //先列损伤区间，边界值归入较重的等级；其后是无损伤区间
                 if (min.HasValue) item.InfoList.AddRange(Bands(min.Value, 0, nodeSex));

@@ -25,7 +25,7 @@ namespace ZenleLia.Model
         /// <param name="name">产品名称（EName）</param>
         /// <param name="configPath">下载配置文件，与产品目录同级</param>
         /// <param name="urls">"下载地址,估计大小"，以 / 结尾的地址为文件夹</param>
-        /// <param name="progress">进度（全部完成时为 1）与下载速度（字节/秒）</param>
+        /// <param name="progress">进度（全部完成时为 1，失败时为 -1）与下载速度（字节/秒）</param>
         public RehabDownloadFile(string name, string configPath, List<string> urls, Action<float, long> progress)
         {
             _Name = name;
@@ -97,6 +97,7 @@ namespace ZenleLia.Model
             catch (Exception ex)
             {
                 LogHelper.Write("Function:RehabDownloadFile.Download;Exception:" + ex.ToString());
+                if (!_Stopped) _Progress(-1, 0);
             }
         }
 

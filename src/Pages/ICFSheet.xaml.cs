@@ -54,7 +54,7 @@ namespace ZenleLia.Pages
 
             if (!string.IsNullOrWhiteSpace(btn_Birthday.Text.ToString()) && !string.IsNullOrWhiteSpace(btn_ValuationDate.Text.ToString()))
             {
-                age = Convert.ToInt32((btn_ValuationDate.DisplayDate - btn_Birthday.SelectedDate.Value.Date).Days) / 365;
+                age = Convert.ToInt32((btn_ValuationDate.SelectedDate.Value.Date - btn_Birthday.SelectedDate.Value.Date).Days) / 365;
 
                 if (age < 4 || age > 50)
                     lb_Warnning.Visibility = Visibility.Visible;
@@ -104,7 +104,7 @@ namespace ZenleLia.Pages
                 ScalerInfo asr = new ScalerInfo
                 {
                     Sex = (bool)rb_Female.IsChecked == true ? ICFSex.female : ICFSex.male,
-                    Age = Convert.ToInt32((btn_ValuationDate.DisplayDate - btn_Birthday.DisplayDate).Days) / 365,
+                    Age = Convert.ToInt32((btn_ValuationDate.SelectedDate.Value.Date - btn_Birthday.SelectedDate.Value.Date).Days) / 365,
                     ProjectList = GetProjectList()
                 };
 

@@ -50,7 +50,7 @@ namespace ZenleLia.Pages
         /// </summary>
         private static LoginState SignIn(string loginName, string password)
         {
-            string json = WebHelper.Post("http://api.example/account/login", new { LoginName = loginName, Password = password });
+            string json = WebHelper.Post("https://api.example/account/login", new { LoginName = loginName, Password = password });
             if (json == null) return LoginState.NetError;
             DtoLoginResult result = JsonConvert.DeserializeObject<DtoLoginResult>(json);
             if (!result.State) return LoginState.AccountError;

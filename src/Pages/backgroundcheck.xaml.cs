@@ -26,13 +26,17 @@ namespace ZenleLia.Pages
             thread.Start();
         }
         public List<string> repairItem = new List<string>();
+        private int testRun;//每次点击 Test 或 Cancel 加一，之前的检测不再更新界面
         public void UpdateUI()
         {
-            repairItem.Clear();
+            int run = testRun;
             System.Threading.Thread.Sleep(2000);
             DelegateUpdate(() =>
             {
+                if (run != testRun) return;
+                repairItem.Clear();
                 RegistryKey objSubKey = Registry.ClassesRoot.OpenSubKey("ShockwaveFlash.ShockwaveFlash");
+                objSubKey?.Close();
                 if (objSubKey != null)
                 {
                     btn_Flash.Content = "";
@@ -47,6 +51,7 @@ namespace ZenleLia.Pages
                     btn_Flash.Style = buttonStyle;
                 }
                 RegistryKey vc64 = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\DevDiv\VC\Servicing");
+                vc64?.Close();
                 if (vc64 != null)
                 {
                     btn_VC.Content = "";
@@ -108,6 +113,7 @@ namespace ZenleLia.Pages
         private void test_click(object sender, RoutedEventArgs e)
         {
             Button button = sender as Button;
+            testRun++;
             if (button.Content.ToString() == "Test")
             {
                 
@@ -156,7 +162,7 @@ namespace ZenleLia.Pages
                         Process.Start(new ProcessStartInfo("https://www.flash.cn/cdm/latest/flashplayerax_install_cn.exe"));
                         break;
                     case "btn_VC":
-                        Process.Start(new ProcessStartInfo("http://downloads.vendor.example/Driver/vc2015_redist.x86.exe"));
+                        Process.Start(new ProcessStartInfo("https://downloads.vendor.example/Driver/vc2015_redist.x86.exe"));
                         break;
                     case "btn_Record":
                         PritaVelToolHelper.ShowAudioRecordDevice();

@@ -202,6 +202,15 @@ namespace ZenleLia.UserControls
 
         private void UpdateProgressTraining(float progress, long speed)
         {
+            if (progress < 0)//下载失败
+            {
+                DelegateUpdate(() =>
+                {
+                    Cancel_Click(null, null);
+                    new About("Reminder", "Exception", "Download Failed. Please Try Again Later！").ShowDialog();
+                });
+                return;
+            }
             DelegateUpdate(() =>
             {
                 bar.Value = (int)(100 * progress);
@@ -313,7 +322,24 @@ namespace ZenleLia.UserControls
 
         private void DCallbackTraining(IAsyncResult ar)
         {
-            if (_UpdateUrlsTraining == null) { _IsExecutingTraining = false; return; }
+            try
+            {
+                ((DGetUpdateUrlsTraining)ar.AsyncState).EndInvoke(ar);
+            }
+            catch (Exception ex)
+            {
+                Application.Current.Dispatcher.Invoke(new Action(() =>
+                {
+                    new About("Reminder", "Exception", ex.Message).ShowDialog();
+                }));
+            }
+            if (_UpdateUrlsTraining == null)
+            {
+                _IsExecutingTraining = false;
+                RemoveFromDownloadList?.Invoke(this, RehabItemType.Tarining);
+                DelegateUpdate(() => Cancel_Click(null, null));
+                return;
+            }
 
             var fileMa = Path.Combine(ProgramConstant.CurSetting.RehabilitationDownloadPath, ItemTraining.EName + ".config");
             _DownloadFileTraining = new RehabDownloadFile(ItemTraining.EName, fileMa, _UpdateUrlsTraining, UpdateProgressTraining);
@@ -323,7 +349,7 @@ namespace ZenleLia.UserControls
                 UpdateUI();
             });
             bool flag = _DownloadFileTraining.Start();
-            if (!flag) return;
+            if (!flag) { _IsExecutingTraining = false; return; }
             localVersionTraining.TargetVersionNumber = serverVersionTraining.VersionNumber;
             RecordHelper.SaveRehabilitationLocalVersion(localVersionTraining);
             _IsExecutingTraining = false;
@@ -377,11 +403,12 @@ namespace ZenleLia.UserControls
         public void StartToDownload(RehabItemType type)
         {
             CurStateTraining = LoadState.ReadyToDownload;
-            DelegateUpdate(() =>
+            //不等待界面线程：调用方持有下载队列锁
+            Dispatcher.BeginInvoke(new Action(() =>
             {
                 UpdateUI();
                 BtnStartTraining_Click(null, null);
-            });
+            }));
         }
 
         private void RegisterEvent()
@@ -489,7 +516,7 @@ namespace ZenleLia.UserControls
             {
                 //开启异步
                 DGetUpdateUrlsTraining dd = new DGetUpdateUrlsTraining(GetUpdateUrlsTraining);
-                var Res = dd.BeginInvoke(new AsyncCallback(DCallbackTraining), null);
+                var Res = dd.BeginInvoke(new AsyncCallback(DCallbackTraining), dd);
                 UpdateUI();
                 return;
             }

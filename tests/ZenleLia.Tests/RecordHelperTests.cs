@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Xunit;
 using ZenleLia.Helper;
 using ZenleLia.Model;
@@ -49,6 +50,21 @@ namespace ZenleLia.Tests
             var versions = RecordHelper.GetRehabilitationLocalVersion();
             Assert.Equal(2, versions.Count);
             Assert.Equal("2", versions.Single(m => m.ID == 1).VersionNumber);
+        }
+
+        [Fact]
+        public void LocalVersionsSavedFromSeveralDownloadsAtOnceAreAllKept()
+        {
+            File.Delete(RecordHelper.RehabilitationLocalVersionPath);
+            var threads = Enumerable.Range(1, 8).Select(id => new Thread(() =>
+            {
+                for (int v = 1; v <= 20; v++)
+                    RecordHelper.SaveRehabilitationLocalVersion(new RehabilitationVersion { ID = id, VersionNumber = v.ToString() });
+            })).ToList();
+            threads.ForEach(m => m.Start());
+            threads.ForEach(m => m.Join());
+
+            Assert.Equal(Enumerable.Range(1, 8), RecordHelper.GetRehabilitationLocalVersion().Select(m => m.ID).OrderBy(m => m));
         }
 
         [Fact]

@@ -56,6 +56,28 @@ namespace ZenleLia.Tests
         }
 
         [Fact]
+        public void AFileMissingOnTheServerIsReportedAsAFailedDownload()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            var failed = new ManualResetEvent(false);
+
+            using (var server = new StubServer(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data"), GetConfigerHelper.GetEndpoint() + "/"))
+            {
+                server.Start();
+                var urls = new List<string> { GetConfigerHelper.GetEndpoint() + "/" + Bucket + "/Software/ElvaTra-S1/missing.dll,600000" };
+                var download = new RehabDownloadFile("ElvaTra-S1", Path.Combine(folder, "ElvaTra-S1.config"), urls, (fraction, speed) =>
+                {
+                    if (fraction < 0) failed.Set();
+                });
+
+                Assert.True(download.Start());
+                Assert.True(failed.WaitOne(TimeSpan.FromSeconds(30)));
+            }
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
         public void ListingFromAServerThatIsNotThereIsEmpty()
         {
             Assert.Empty(new OssDownload().GetObjectUrls(Bucket, "Software/ElvaTra-S1/"));
