@@ -65,8 +65,8 @@ namespace ZenleLia.Pages
                     Style buttonStyle = (Style)FindResource("RedButtionStyle");
                     btn_VC.Style = buttonStyle;
                 }
-                int broad = PritaVelToolHelper.GetAudioPlayDeviceCount();
-                int record = PritaVelToolHelper.GetAudioRecordDeviceCount();
+                int broad = AudioDeviceHelper.GetAudioPlayDeviceCount();
+                int record = AudioDeviceHelper.GetAudioRecordDeviceCount();
                 if (broad > 0)
                 {
                     btn_Broad.Content = "";
@@ -165,10 +165,10 @@ namespace ZenleLia.Pages
                         Process.Start(new ProcessStartInfo("https://downloads.vendor.example/Driver/vc2015_redist.x86.exe"));
                         break;
                     case "btn_Record":
-                        PritaVelToolHelper.ShowAudioRecordDevice();
+                        AudioDeviceHelper.ShowAudioRecordDevice();
                         break;
                     case "btn_Broad":
-                        PritaVelToolHelper.showAudioPlayDevice();
+                        AudioDeviceHelper.ShowAudioPlayDevice();
                         break;
                     default:
                         break;

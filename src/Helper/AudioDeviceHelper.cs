@@ -6,7 +6,7 @@ namespace ZenleLia.Helper
     /// <summary>
     /// 音频设备检测
     /// </summary>
-    public static class PritaVelToolHelper
+    public static class AudioDeviceHelper
     {
         [DllImport("winmm.dll")]
         private static extern int waveOutGetNumDevs();
@@ -32,7 +32,7 @@ namespace ZenleLia.Helper
         /// <summary>
         /// 打开声音控制面板的播放页
         /// </summary>
-        public static void showAudioPlayDevice()
+        public static void ShowAudioPlayDevice()
         {
             Process.Start("control.exe", "mmsys.cpl,,0");
         }
