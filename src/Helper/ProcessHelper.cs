@@ -25,11 +25,11 @@ namespace ZenleLia.Helper
 
 
         #region 窗口运动动画
-        [DllImport("User32.dll ")]
+        [DllImport("User32.dll")]
         private static extern bool ShowWindowAsync(IntPtr hWnd, int cmdShow);
-        [DllImport("User32.dll ")]
+        [DllImport("User32.dll")]
         private static extern bool SetForegroundWindow(IntPtr hWnd);
-        private const int WS_SHOWNORMAL = 1;
+        private const int SW_SHOWNORMAL = 1;
         #endregion
 
         /// <summary>
@@ -38,9 +38,9 @@ namespace ZenleLia.Helper
         public static void KillSameProcess()
         {
             Process currentProcess = Process.GetCurrentProcess();
-            Process[] Processes = Process.GetProcessesByName(currentProcess.ProcessName);/*同名进程**/
+            Process[] processes = Process.GetProcessesByName(currentProcess.ProcessName);/*同名进程**/
 
-            foreach (Process process in Processes)
+            foreach (Process process in processes)
             {
                 if (process.Id != currentProcess.Id)
                 {
@@ -59,7 +59,7 @@ namespace ZenleLia.Helper
                     }
                 }
             }
-            ShowWindowAsync(currentProcess.MainWindowHandle, WS_SHOWNORMAL);
+            ShowWindowAsync(currentProcess.MainWindowHandle, SW_SHOWNORMAL);
             SetForegroundWindow(currentProcess.MainWindowHandle);//调用api设置成前端显示
         }
         /// <param name="pid">进程编号</param>
@@ -109,11 +109,11 @@ namespace ZenleLia.Helper
         }
         public static void KillProcess(string pname)
         {
-            foreach (var INFO in NewProjectNames)
+            foreach (var name in NewProjectNames)
             {
-                if (Exist(INFO))
+                if (Exist(name))
                 {
-                    Process[] processes = GetProcessesByName(INFO);
+                    Process[] processes = GetProcessesByName(name);
 
                     try
                     {
@@ -145,9 +145,9 @@ namespace ZenleLia.Helper
         /// </summary>
         public static bool HasRehabExeRunning()
         {
-            foreach (var INFO in NewProjectNames)
+            foreach (var name in NewProjectNames)
             {
-                if (Exist(INFO))
+                if (Exist(name))
                 {
                     return true;
                 }
@@ -160,10 +160,10 @@ namespace ZenleLia.Helper
         /// </summary>
         public static string ProcessName()
         {
-            foreach (var INFO in NewProjectNames)
+            foreach (var name in NewProjectNames)
             {
-                if (Exist(INFO))
-                    return INFO;
+                if (Exist(name))
+                    return name;
             }
             return "";
 

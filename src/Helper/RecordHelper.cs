@@ -104,8 +104,8 @@ namespace ZenleLia.Helper
             if (!Directory.Exists(WordModelDirectoryPath)) { Directory.CreateDirectory(WordModelDirectoryPath); }
             #endregion
 
-            string driver = GetDefaultDownloadFilePath();
-            if (driver != null) { DefaultDownloadDir = Path.Combine(driver, "ElvaTra Online"); }
+            string drive = GetDefaultDownloadFilePath();
+            if (drive != null) { DefaultDownloadDir = Path.Combine(drive, "ElvaTra Online"); }
             else { DefaultDownloadDir = DirectoryPath; }
         }
 
@@ -291,9 +291,9 @@ namespace ZenleLia.Helper
         /// <returns></returns>
         public static bool HasEnoughCapacity()
         {
-            string curdriver = ProgramConstant.CurSetting.DownloadFilePath[0].ToString();
+            string curDrive = ProgramConstant.CurSetting.DownloadFilePath[0].ToString();
             var curdir = DriveInfo.GetDrives()
-                .Where(m => m.Name.StartsWith(curdriver))
+                .Where(m => m.Name.StartsWith(curDrive))
                 .FirstOrDefault();
 
             if (curdir == null || curdir.TotalFreeSpace > 5 * 1024L * 1024L * 1024L)

@@ -75,7 +75,7 @@ namespace ZenleLia.Helper
 
         private static ItemQuery BuildItemQuery(Norm norm, int band)
         {
-            var item = new ItemQuery { Category = norm.Type, BaseDesc = norm.Name + " {0} " + norm.Unit };
+            var item = new ItemQuery { Type = norm.Type, BaseDesc = norm.Name + " {0} " + norm.Unit };
             foreach (ICFSex sex in new[] { ICFSex.male, ICFSex.female })
             {
                 double? min = Limit(norm.Min, band, sex), max = Limit(norm.Max, band, sex);

@@ -32,7 +32,7 @@ namespace ZenleLia.Helper
                         var qCategory = qProject.CategoryList.FirstOrDefault(e => e.Type == category.Type);
                         if (qCategory == null)
                             continue;
-                        var qItem = qCategory.ItemList.FirstOrDefault(e => e.Category == item.Type);
+                        var qItem = qCategory.ItemList.FirstOrDefault(e => e.Type == item.Type);
                         if (qItem == null)
                             continue;
                         var query = qItem.InfoList.FirstOrDefault(node =>

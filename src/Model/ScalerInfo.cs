@@ -64,7 +64,7 @@ namespace ZenleLia.Model
 
     public class ItemQuery
     {
-        public ICFItemType Category { get; set; }
+        public ICFItemType Type { get; set; }
         /// <summary>
         /// 描述格式，{0} 为输入值
         /// </summary>

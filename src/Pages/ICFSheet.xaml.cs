@@ -101,16 +101,16 @@ namespace ZenleLia.Pages
         {
             if (CheckUserInformation() && dicVoice.Count != 0 && IsInputValueValid())
             {
-                ScalerInfo asr = new ScalerInfo
+                ScalerInfo info = new ScalerInfo
                 {
                     Sex = (bool)rb_Female.IsChecked == true ? ICFSex.female : ICFSex.male,
                     Age = Convert.ToInt32((btn_ValuationDate.SelectedDate.Value.Date - btn_Birthday.SelectedDate.Value.Date).Days) / 365,
                     ProjectList = GetProjectList()
                 };
 
-                ScalerService _service = new ScalerService();
+                ScalerService service = new ScalerService();
 
-                ProgramConstant.scalerInfo = _service.BuildICFReport(asr);
+                ProgramConstant.scalerInfo = service.BuildICFReport(info);
 
                 JumpToResult();
             }
@@ -183,9 +183,9 @@ namespace ZenleLia.Pages
         /// 判断输入是否有效
         /// </summary>
         /// <returns></returns>
-        private bool IsInputValidity(string TextBoxName)
+        private bool IsInputValidity(string textBoxName)
         {
-            switch (TextBoxName)
+            switch (textBoxName)
             {
                 case "VoiceMPT":
                     if (IsInputGreater(tb_VoiceMPT.Text.ToString(), 0.3))

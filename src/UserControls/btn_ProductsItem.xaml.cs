@@ -21,7 +21,7 @@ namespace ZenleLia.UserControls
         private ZenleLia.Model.RehabilitationVersion serverVersionTraining;//存储训练算法线上的版本号
 
         public List<string> fileList = null;//存储对应目录下的全部文件(包括文件夹)
-        public List<string> _LoadedFilehList=null;//存储已下载的文件
+        public List<string> _LoadedFileList=null;//存储已下载的文件
         public string _LoadedFileListPath ;//存储已下载文件列表的路径
 
         public ZenleLia.Model.DtoRehabilitation ItemTraining;
@@ -103,8 +103,8 @@ namespace ZenleLia.UserControls
                     CurStateTraining = ZenleLia.Model.LoadState.Loaded;
 
                     //判断该算法目下资源文件是否完整
-                    string downFload = ProgramConstant.CurSetting.RehabilitationDownloadPath + "\\" + ItemTraining.EName + "\\";
-                    if (!Directory.Exists(downFload))
+                    string downloadFolder = ProgramConstant.CurSetting.RehabilitationDownloadPath + "\\" + ItemTraining.EName + "\\";
+                    if (!Directory.Exists(downloadFolder))
                     {
                         ResumeToUpdateState();
                     }
@@ -112,13 +112,13 @@ namespace ZenleLia.UserControls
                     {
                         fileList = new List<string>();
 
-                        DirectoryInfo folder = new DirectoryInfo(downFload);
+                        DirectoryInfo folder = new DirectoryInfo(downloadFolder);
                         scanFile(folder);
 
-                        _LoadedFilehList = new List<string>();
-                        _LoadedFilehList = GetLoadedFileList();
+                        _LoadedFileList = new List<string>();
+                        _LoadedFileList = GetLoadedFileList();
 
-                        foreach (string file in _LoadedFilehList)
+                        foreach (string file in _LoadedFileList)
                         {
                             string theFileName = System.IO.Path.GetFileName(file);
                             if (!fileList.Contains(theFileName))
@@ -269,11 +269,11 @@ namespace ZenleLia.UserControls
             for (int version = nowVersion + 1; version <= serverV; version++)
             {
                 string BucketName = GetConfigerHelper.GetBucketName();
-                List<string> tempUrls2 = ProgramConstant._OssDownload.
+                List<string> versionUrls = ProgramConstant._OssDownload.
                                GetObjectUrls(BucketName, prefix + "/" + version + "/");
-                if (tempUrls2 != null)
+                if (versionUrls != null)
                 {
-                    serverUrls.AddRange(tempUrls2);
+                    serverUrls.AddRange(versionUrls);
                 }
             }
             try
@@ -341,8 +341,8 @@ namespace ZenleLia.UserControls
                 return;
             }
 
-            var fileMa = Path.Combine(ProgramConstant.CurSetting.RehabilitationDownloadPath, ItemTraining.EName + ".config");
-            _DownloadFileTraining = new RehabDownloadFile(ItemTraining.EName, fileMa, _UpdateUrlsTraining, UpdateProgressTraining);
+            var configPath = Path.Combine(ProgramConstant.CurSetting.RehabilitationDownloadPath, ItemTraining.EName + ".config");
+            _DownloadFileTraining = new RehabDownloadFile(ItemTraining.EName, configPath, _UpdateUrlsTraining, UpdateProgressTraining);
             CurStateTraining = LoadState.Loading;
             DelegateUpdate(() =>
             {
