@@ -49,12 +49,12 @@ namespace ZenleLia.Pages
         /// <param name="e"></param>
         private void DatePicker_DateChange(object sender, SelectionChangedEventArgs e)
         {
-            if (string.IsNullOrWhiteSpace((sender as DatePicker).Text.ToString()) || Convert.ToDateTime((sender as DatePicker).Text.ToString()) > DateTime.Now)
+            if (string.IsNullOrWhiteSpace((sender as DatePicker).Text) || Convert.ToDateTime((sender as DatePicker).Text) > DateTime.Now)
                 (sender as DatePicker).Text = DateTime.Today.ToShortDateString();
 
-            if (!string.IsNullOrWhiteSpace(btn_Birthday.Text.ToString()) && !string.IsNullOrWhiteSpace(btn_ValuationDate.Text.ToString()))
+            if (!string.IsNullOrWhiteSpace(btn_Birthday.Text) && !string.IsNullOrWhiteSpace(btn_ValuationDate.Text))
             {
-                age = Convert.ToInt32((btn_ValuationDate.SelectedDate.Value.Date - btn_Birthday.SelectedDate.Value.Date).Days) / 365;
+                age = (btn_ValuationDate.SelectedDate.Value.Date - btn_Birthday.SelectedDate.Value.Date).Days / 365;
 
                 if (age < 4 || age > 50)
                     lb_Warnning.Visibility = Visibility.Visible;
@@ -72,14 +72,14 @@ namespace ZenleLia.Pages
         {
             TextBox tb = sender as TextBox;
             Regex reg = new Regex("^(\\-|\\+)?\\d+(\\.\\d+)?$");  //正则表达式判断输入框中输入的是小数与int
-            if (CheckUserInformation() && reg.IsMatch((sender as TextBox).Text.ToString()))
+            if (CheckUserInformation() && reg.IsMatch(tb.Text))
             {
                 if (IsInputValidity(tb.Name.Split('_')[1]))
                 {
                     if (dicVoice.ContainsKey(GetEnumByTextBoxName(tb.Name)))
-                        dicVoice[GetEnumByTextBoxName(tb.Name)] = Convert.ToDouble((sender as TextBox).Text);
+                        dicVoice[GetEnumByTextBoxName(tb.Name)] = Convert.ToDouble(tb.Text);
                     else
-                        dicVoice.Add(GetEnumByTextBoxName(tb.Name), Convert.ToDouble((sender as TextBox).Text));
+                        dicVoice.Add(GetEnumByTextBoxName(tb.Name), Convert.ToDouble(tb.Text));
                 }
             }
             else
@@ -103,8 +103,8 @@ namespace ZenleLia.Pages
             {
                 ScalerInfo info = new ScalerInfo
                 {
-                    Sex = (bool)rb_Female.IsChecked == true ? ICFSex.female : ICFSex.male,
-                    Age = Convert.ToInt32((btn_ValuationDate.SelectedDate.Value.Date - btn_Birthday.SelectedDate.Value.Date).Days) / 365,
+                    Sex = rb_Female.IsChecked == true ? ICFSex.female : ICFSex.male,
+                    Age = (btn_ValuationDate.SelectedDate.Value.Date - btn_Birthday.SelectedDate.Value.Date).Days / 365,
                     ProjectList = GetProjectList()
                 };
 
@@ -173,7 +173,7 @@ namespace ZenleLia.Pages
         /// <returns></returns>
         private bool CheckUserInformation()
         {
-            if (!string.IsNullOrWhiteSpace(tb_Name.Text.ToString()) && 3 <= age && age <= 50)
+            if (!string.IsNullOrWhiteSpace(tb_Name.Text) && 3 <= age && age <= 50)
                 return true;
             else
                 return false;
@@ -188,7 +188,7 @@ namespace ZenleLia.Pages
             switch (textBoxName)
             {
                 case "VoiceMPT":
-                    if (IsInputGreater(tb_VoiceMPT.Text.ToString(), 0.3))
+                    if (IsInputGreater(tb_VoiceMPT.Text, 0.3))
                     {
                         lb_VoiceMPT.Content = "";
                         return true;
@@ -202,7 +202,7 @@ namespace ZenleLia.Pages
                         return false;
                     }
                 case "VoiceMCA":
-                    if (IsInputGreater(tb_VoiceMCA.Text.ToString(), 0.3))
+                    if (IsInputGreater(tb_VoiceMCA.Text, 0.3))
                     {
                         lb_VoiceMCA.Content = "";
                         return true;
@@ -217,7 +217,7 @@ namespace ZenleLia.Pages
                     }
 
                 case "VoiceF0":
-                    if (IsInputIn(tb_VoiceF0.Text.ToString(), GetMinVoiceF0(), GetMaxVoiceF0()))
+                    if (IsInputIn(tb_VoiceF0.Text, GetMinVoiceF0(), GetMaxVoiceF0()))
                     {
                         lb_VoiceF0.Content = "";
                         return true;
@@ -232,7 +232,7 @@ namespace ZenleLia.Pages
                     }
 
                 case "VoiceFFV":
-                    if (IsInputIn(tb_VoiceFFV.Text.ToString(), 0, 12))
+                    if (IsInputIn(tb_VoiceFFV.Text, 0, 12))
                     {
                         lb_VoiceFFV.Content = "";
                         return true;
@@ -247,7 +247,7 @@ namespace ZenleLia.Pages
                     }
 
                 case "VoiceVCCR":
-                    if (IsInputIn(tb_VoiceVCCR.Text.ToString(), 0, 100))
+                    if (IsInputIn(tb_VoiceVCCR.Text, 0, 100))
                     {
                         lb_VoiceVCCR.Content = "";
                         return true;
@@ -262,7 +262,7 @@ namespace ZenleLia.Pages
                     }
 
                 case "VoiceCQP":
-                    if (IsInputIn(tb_VoiceCQP.Text.ToString(), 0, 20))
+                    if (IsInputIn(tb_VoiceCQP.Text, 0, 20))
                     {
                         lb_VoiceCQP.Content = "";
                         return true;
@@ -278,7 +278,7 @@ namespace ZenleLia.Pages
 
 
                 case "VoiceOAF":
-                    if (IsInputIn(tb_VoiceOAF.Text.ToString(), 0, GetMaxVoiceOAF()))
+                    if (IsInputIn(tb_VoiceOAF.Text, 0, GetMaxVoiceOAF()))
                     {
                         lb_VoiceOAF.Content = "";
                         return true;
@@ -293,7 +293,7 @@ namespace ZenleLia.Pages
                     }
 
                 case "VoicePFM":
-                    if (IsInputGreater(tb_VoicePFM.Text.ToString(), GetMinVoicePFM()))
+                    if (IsInputGreater(tb_VoicePFM.Text, GetMinVoicePFM()))
                     {
                         lb_VoicePFM.Content = "";
                         return true;
@@ -309,7 +309,7 @@ namespace ZenleLia.Pages
 
 
                 case "VoiceJitter":
-                    if (IsInputLess(tb_VoiceJitter.Text.ToString(), 20))
+                    if (IsInputLess(tb_VoiceJitter.Text, 20))
                     {
                         lb_VoiceJitter.Content = "";
                         return true;
@@ -324,7 +324,7 @@ namespace ZenleLia.Pages
                     }
 
                 case "VoiceShimmer":
-                    if (IsInputLess(tb_VoiceShimmer.Text.ToString(), 30))
+                    if (IsInputLess(tb_VoiceShimmer.Text, 30))
                     {
                         lb_VoiceShimmer.Content = "";
                         return true;
@@ -339,7 +339,7 @@ namespace ZenleLia.Pages
                     }
 
                 case "VoiceNNE":
-                    if (IsInputLess(tb_VoiceNNE.Text.ToString(), 0))
+                    if (IsInputLess(tb_VoiceNNE.Text, 0))
                     {
                         lb_VoiceNNE.Content = "";
                         return true;
@@ -643,29 +643,29 @@ namespace ZenleLia.Pages
             switch (textBoxName)
             {
                 case "tb_VoiceMPT":
-                    return (ICFItemType)Enum.Parse(typeof(ICFItemType), "VoiceMPT");
+                    return ICFItemType.VoiceMPT;
                 case "tb_VoiceMCA":
-                    return (ICFItemType)Enum.Parse(typeof(ICFItemType), "VoiceMCA");
+                    return ICFItemType.VoiceMCA;
                 case "tb_VoiceF0":
-                    return (ICFItemType)Enum.Parse(typeof(ICFItemType), "VoiceF0");
+                    return ICFItemType.VoiceF0;
                 case "tb_VoiceFFV":
-                    return (ICFItemType)Enum.Parse(typeof(ICFItemType), "VoiceFFV");
+                    return ICFItemType.VoiceFFV;
                 case "tb_VoiceVCCR":
-                    return (ICFItemType)Enum.Parse(typeof(ICFItemType), "VoiceVCCR");
+                    return ICFItemType.VoiceVCCR;
                 case "tb_VoiceCQP":
-                    return (ICFItemType)Enum.Parse(typeof(ICFItemType), "VoiceCQP");
+                    return ICFItemType.VoiceCQP;
                 case "tb_VoiceOAF":
-                    return (ICFItemType)Enum.Parse(typeof(ICFItemType), "VoiceOAF");
+                    return ICFItemType.VoiceOAF;
                 case "tb_VoicePFM":
-                    return (ICFItemType)Enum.Parse(typeof(ICFItemType), "VoicePFM");
+                    return ICFItemType.VoicePFM;
                 case "tb_VoiceJitter":
-                    return (ICFItemType)Enum.Parse(typeof(ICFItemType), "VoiceJitter");
+                    return ICFItemType.VoiceJitter;
                 case "tb_VoiceShimmer":
-                    return (ICFItemType)Enum.Parse(typeof(ICFItemType), "VoiceShimmer");
+                    return ICFItemType.VoiceShimmer;
                 case "tb_VoiceNNE":
-                    return (ICFItemType)Enum.Parse(typeof(ICFItemType), "VoiceNNE");
+                    return ICFItemType.VoiceNNE;
                 default:
-                    return (ICFItemType)Enum.Parse(typeof(ICFItemType), "VoiceLNF");
+                    return ICFItemType.VoiceLNF;
             }
         }
 
@@ -699,17 +699,17 @@ namespace ZenleLia.Pages
         /// <returns></returns>
         private bool IsInputValueValid()
         {
-            if ((string.IsNullOrWhiteSpace(tb_VoiceCQP.Text.ToString()) || string.IsNullOrWhiteSpace(lb_VoiceCQP.Content.ToString())) &&
-                (string.IsNullOrWhiteSpace(tb_VoiceF0.Text.ToString()) || string.IsNullOrWhiteSpace(lb_VoiceF0.Content.ToString())) &&
-                (string.IsNullOrWhiteSpace(tb_VoiceFFV.Text.ToString()) || string.IsNullOrWhiteSpace(lb_VoiceFFV.Content.ToString())) &&
-                (string.IsNullOrWhiteSpace(tb_VoiceJitter.Text.ToString()) || string.IsNullOrWhiteSpace(lb_VoiceJitter.Content.ToString())) &&
-                (string.IsNullOrWhiteSpace(tb_VoiceMCA.Text.ToString()) || string.IsNullOrWhiteSpace(lb_VoiceMCA.Content.ToString())) &&
-                (string.IsNullOrWhiteSpace(tb_VoiceMPT.Text.ToString()) || string.IsNullOrWhiteSpace(lb_VoiceMPT.Content.ToString())) &&
-                (string.IsNullOrWhiteSpace(tb_VoiceNNE.Text.ToString()) || string.IsNullOrWhiteSpace(lb_VoiceNNE.Content.ToString())) &&
-                (string.IsNullOrWhiteSpace(tb_VoiceOAF.Text.ToString()) || string.IsNullOrWhiteSpace(lb_VoiceOAF.Content.ToString())) &&
-                (string.IsNullOrWhiteSpace(tb_VoicePFM.Text.ToString()) || string.IsNullOrWhiteSpace(lb_VoicePFM.Content.ToString())) &&
-                (string.IsNullOrWhiteSpace(tb_VoiceShimmer.Text.ToString()) || string.IsNullOrWhiteSpace(lb_VoiceShimmer.Content.ToString())) &&
-                (string.IsNullOrWhiteSpace(tb_VoiceVCCR.Text.ToString()) || string.IsNullOrWhiteSpace(lb_VoiceVCCR.Content.ToString())))
+            if ((string.IsNullOrWhiteSpace(tb_VoiceCQP.Text) || string.IsNullOrWhiteSpace(lb_VoiceCQP.Content.ToString())) &&
+                (string.IsNullOrWhiteSpace(tb_VoiceF0.Text) || string.IsNullOrWhiteSpace(lb_VoiceF0.Content.ToString())) &&
+                (string.IsNullOrWhiteSpace(tb_VoiceFFV.Text) || string.IsNullOrWhiteSpace(lb_VoiceFFV.Content.ToString())) &&
+                (string.IsNullOrWhiteSpace(tb_VoiceJitter.Text) || string.IsNullOrWhiteSpace(lb_VoiceJitter.Content.ToString())) &&
+                (string.IsNullOrWhiteSpace(tb_VoiceMCA.Text) || string.IsNullOrWhiteSpace(lb_VoiceMCA.Content.ToString())) &&
+                (string.IsNullOrWhiteSpace(tb_VoiceMPT.Text) || string.IsNullOrWhiteSpace(lb_VoiceMPT.Content.ToString())) &&
+                (string.IsNullOrWhiteSpace(tb_VoiceNNE.Text) || string.IsNullOrWhiteSpace(lb_VoiceNNE.Content.ToString())) &&
+                (string.IsNullOrWhiteSpace(tb_VoiceOAF.Text) || string.IsNullOrWhiteSpace(lb_VoiceOAF.Content.ToString())) &&
+                (string.IsNullOrWhiteSpace(tb_VoicePFM.Text) || string.IsNullOrWhiteSpace(lb_VoicePFM.Content.ToString())) &&
+                (string.IsNullOrWhiteSpace(tb_VoiceShimmer.Text) || string.IsNullOrWhiteSpace(lb_VoiceShimmer.Content.ToString())) &&
+                (string.IsNullOrWhiteSpace(tb_VoiceVCCR.Text) || string.IsNullOrWhiteSpace(lb_VoiceVCCR.Content.ToString())))
             {
                 return true;
             }
