@@ -17,23 +17,23 @@ namespace ZenleLia.UserControls
     /// </summary>
     public partial class btn_ProductsItem : UserControl
     {
-        private ZenleLia.Model.RehabilitationVersion localVersionTraining;
-        private ZenleLia.Model.RehabilitationVersion serverVersionTraining;//存储训练算法线上的版本号
+        private RehabilitationVersion localVersionTraining;
+        private RehabilitationVersion serverVersionTraining;//存储训练算法线上的版本号
 
         public List<string> fileList = null;//存储对应目录下的全部文件(包括文件夹)
         public List<string> _LoadedFileList=null;//存储已下载的文件
         public string _LoadedFileListPath ;//存储已下载文件列表的路径
 
-        public ZenleLia.Model.DtoRehabilitation ItemTraining;
+        public DtoRehabilitation ItemTraining;
         public event AddToDownloadListHandler AddToDownloadList;
         public event RemoveFromDownloadListHandler RemoveFromDownloadList;
 
-        private ZenleLia.Model.LoadState CurStateTraining;//按钮的当前状态，训练、
-        private ZenleLia.Model.LoadState PreStateTraining;//按钮的前一状态
+        private LoadState CurStateTraining;//按钮的当前状态，训练、
+        private LoadState PreStateTraining;//按钮的前一状态
 
         private List<string> _UpdateUrlsTraining;//存储下载更新链接
 
-        private ZenleLia.Model.RehabDownloadFile _DownloadFileTraining = null;//下载类实例
+        private RehabDownloadFile _DownloadFileTraining = null;//下载类实例
 
         private bool _IsExecutingTraining = false;//是否正在执行
 
@@ -47,8 +47,8 @@ namespace ZenleLia.UserControls
         };
         private StackPanel panel = new StackPanel()
         {
-            HorizontalAlignment = System.Windows.HorizontalAlignment.Center,
-            VerticalAlignment = System.Windows.VerticalAlignment.Center,
+            HorizontalAlignment = HorizontalAlignment.Center,
+            VerticalAlignment = VerticalAlignment.Center,
             Orientation = Orientation.Vertical
         };
         private ProgressBar bar = new ProgressBar()
@@ -62,7 +62,7 @@ namespace ZenleLia.UserControls
         private Label textInfo = new Label()
         {
             Content = "Downloading...",
-            HorizontalContentAlignment = System.Windows.HorizontalAlignment.Center,
+            HorizontalContentAlignment = HorizontalAlignment.Center,
             Foreground = new SolidColorBrush(Colors.White)
         };
 
@@ -70,13 +70,13 @@ namespace ZenleLia.UserControls
         {
             FontSize = 8,
             Foreground = new SolidColorBrush(Colors.White),
-            HorizontalContentAlignment = System.Windows.HorizontalAlignment.Center
+            HorizontalContentAlignment = HorizontalAlignment.Center
         };
         private Button CancelButton = new Button()
         {
             Content = "Cancel",
-            HorizontalAlignment = System.Windows.HorizontalAlignment.Center,
-            VerticalAlignment = System.Windows.VerticalAlignment.Center,
+            HorizontalAlignment = HorizontalAlignment.Center,
+            VerticalAlignment = VerticalAlignment.Center,
         };
         public int testNum = 1;
         public btn_ProductsItem()
@@ -84,7 +84,7 @@ namespace ZenleLia.UserControls
             InitializeComponent();
         }
 
-        public btn_ProductsItem(ZenleLia.Model.DtoRehabilitation _Item, ZenleLia.Model.RehabilitationVersion _serverVersion, ZenleLia.Model.RehabilitationVersion _localVersion)
+        public btn_ProductsItem(DtoRehabilitation _Item, RehabilitationVersion _serverVersion, RehabilitationVersion _localVersion)
         {
             InitializeComponent();
             ItemTraining = _Item;
@@ -94,13 +94,13 @@ namespace ZenleLia.UserControls
 
             if (localVersionTraining == null)//如果本地版本不存在则未下载
             {
-                CurStateTraining = ZenleLia.Model.LoadState.Unload;
+                CurStateTraining = LoadState.Unload;
             }
             else
             {
                 if (localVersionTraining.VersionNumber == serverVersionTraining.VersionNumber)//如果本地与线上版本相同，则已下载
                 {
-                    CurStateTraining = ZenleLia.Model.LoadState.Loaded;
+                    CurStateTraining = LoadState.Loaded;
 
                     //判断该算法目下资源文件是否完整
                     string downloadFolder = ProgramConstant.CurSetting.RehabilitationDownloadPath + "\\" + ItemTraining.EName + "\\";
@@ -115,12 +115,11 @@ namespace ZenleLia.UserControls
                         DirectoryInfo folder = new DirectoryInfo(downloadFolder);
                         scanFile(folder);
 
-                        _LoadedFileList = new List<string>();
                         _LoadedFileList = GetLoadedFileList();
 
                         foreach (string file in _LoadedFileList)
                         {
-                            string theFileName = System.IO.Path.GetFileName(file);
+                            string theFileName = Path.GetFileName(file);
                             if (!fileList.Contains(theFileName))
                             {
                                 ResumeToUpdateState();
@@ -131,14 +130,14 @@ namespace ZenleLia.UserControls
                 }
                 else
                 {
-                    CurStateTraining = ZenleLia.Model.LoadState.ToBeUpdated;
+                    CurStateTraining = LoadState.ToBeUpdated;
                 }
             }
             PreStateTraining = CurStateTraining;
             if (localVersionTraining == null && serverVersionTraining != null)
             {
                 //初始化本地版本
-                localVersionTraining = new ZenleLia.Model.RehabilitationVersion() { ID = serverVersionTraining.ID };
+                localVersionTraining = new RehabilitationVersion() { ID = serverVersionTraining.ID };
             }
             InitMe();
             RegisterEvent();
@@ -168,18 +167,15 @@ namespace ZenleLia.UserControls
 
             if (opButtonFirst.Content.ToString() == "Open")
             {
-                Style GreenButtionStyle = (Style)(this.FindResource("GreenButtionStyle"));
-                opButtonFirst.Style = GreenButtionStyle;
+                opButtonFirst.Style = (Style)FindResource("GreenButtionStyle");
             }
             else if (opButtonFirst.Content.ToString() == "Update")
             {
-                Style RedButtionStyle = (Style)(this.FindResource("RedButtionStyle"));
-                opButtonFirst.Style = RedButtionStyle;
+                opButtonFirst.Style = (Style)FindResource("RedButtionStyle");
             }
             else
             {
-                Style GrayButtionStyle = (Style)(this.FindResource("GrayButtionStyle"));
-                opButtonFirst.Style = GrayButtionStyle;
+                opButtonFirst.Style = (Style)FindResource("GrayButtionStyle");
             }
         }
         private void UpdateUI()
@@ -348,8 +344,7 @@ namespace ZenleLia.UserControls
             {
                 UpdateUI();
             });
-            bool flag = _DownloadFileTraining.Start();
-            if (!flag) { _IsExecutingTraining = false; return; }
+            if (!_DownloadFileTraining.Start()) { _IsExecutingTraining = false; return; }
             localVersionTraining.TargetVersionNumber = serverVersionTraining.VersionNumber;
             RecordHelper.SaveRehabilitationLocalVersion(localVersionTraining);
             _IsExecutingTraining = false;
@@ -359,17 +354,17 @@ namespace ZenleLia.UserControls
         /// 扫描输出文件以及目录里的所有文件  
         /// </summary>  
         /// <param name="info"></param>  
-        private void scanFile(System.IO.FileSystemInfo info) 
+        private void scanFile(FileSystemInfo info) 
         {
 
             if (!info.Exists) return;
-            System.IO.DirectoryInfo dir = info as System.IO.DirectoryInfo;
+            DirectoryInfo dir = info as DirectoryInfo;
 
             if (dir == null) return;
-            System.IO.FileSystemInfo[] files = dir.GetFileSystemInfos();
+            FileSystemInfo[] files = dir.GetFileSystemInfos();
             for (int i = 0; i < files.Length; i++)
             {
-                System.IO.FileInfo file = files[i] as System.IO.FileInfo;
+                FileInfo file = files[i] as FileInfo;
                 if (file != null)
                 {
                     fileList.Add(file.Name);
@@ -423,8 +418,7 @@ namespace ZenleLia.UserControls
             thi.Top = 20;
             thi.Right = 0;
             thi.Bottom = 20;
-            Style RedButtionStyle = (Style)(this.FindResource("RedButtionStyle"));
-            CancelButton.Style = RedButtionStyle;
+            CancelButton.Style = (Style)FindResource("RedButtionStyle");
             CancelButton.Margin = thi;
             CancelButton.Click += Cancel_Click;
 
@@ -462,7 +456,7 @@ namespace ZenleLia.UserControls
                     var list = ProgramConstant.waitItems;
                     list.Add(new RehabDownloadStuct()
                     {
-                        RehabItem = s as ZenleLia.UserControls.btn_ProductsItem,
+                        RehabItem = s as btn_ProductsItem,
                         RehabItemType = t
                     });
                     while (ProgramConstant.downloadItems.Count < 3 && ProgramConstant.waitItems.Count > 0)
@@ -516,7 +510,7 @@ namespace ZenleLia.UserControls
             {
                 //开启异步
                 DGetUpdateUrlsTraining dd = new DGetUpdateUrlsTraining(GetUpdateUrlsTraining);
-                var Res = dd.BeginInvoke(new AsyncCallback(DCallbackTraining), dd);
+                dd.BeginInvoke(new AsyncCallback(DCallbackTraining), dd);
                 UpdateUI();
                 return;
             }
@@ -580,8 +574,7 @@ namespace ZenleLia.UserControls
         private void ResumeToUpdateState()
         {
             opButtonFirst.Content = "Update";
-            Style RedButtionStyle = (Style)(this.FindResource("RedButtionStyle"));
-            opButtonFirst.Style = RedButtionStyle;
+            opButtonFirst.Style = (Style)FindResource("RedButtionStyle");
             localVersionTraining.VersionNumber = "0";
             CurStateTraining = LoadState.ToBeUpdated;
             RecordHelper.SaveRehabilitationLocalVersion(localVersionTraining);
