@@ -306,7 +306,7 @@ namespace ZenleLia.Helper
         #region  康复相关
         public static string GetRehabilitationThumbnail(DtoRehabilitation rehab)
         {
-            string filepath = Path.Combine(RecordHelper.RehabilitationThumbnailDirectoryPath,
+            string filepath = Path.Combine(RehabilitationThumbnailDirectoryPath,
                 rehab.ID + "_" + Path.GetFileName(rehab.Thumbnail));
             if (!File.Exists(filepath))
             {
@@ -324,7 +324,7 @@ namespace ZenleLia.Helper
             if (!File.Exists(RehabilitationItemsPath)) { File.Create(RehabilitationItemsPath).Dispose(); }
             using (StreamWriter sw = new StreamWriter(RehabilitationItemsPath))
             {
-                sw.Write(Newtonsoft.Json.JsonConvert.SerializeObject(list));
+                sw.Write(JsonConvert.SerializeObject(list));
                 return true;
             }
         }
@@ -333,7 +333,7 @@ namespace ZenleLia.Helper
         {
             rehabs.ForEach(m =>
             {
-                string filepath = Path.Combine(RecordHelper.RehabilitationThumbnailDirectoryPath,
+                string filepath = Path.Combine(RehabilitationThumbnailDirectoryPath,
                 m.ID + "_" + Path.GetFileName(m.Thumbnail));
                 if (!File.Exists(filepath))
                 {
@@ -368,7 +368,7 @@ namespace ZenleLia.Helper
                 versionList.Add(v);
                 using (StreamWriter sw = new StreamWriter(RehabilitationLocalVersionPath))
                 {
-                    sw.Write(Newtonsoft.Json.JsonConvert.SerializeObject(versionList));
+                    sw.Write(JsonConvert.SerializeObject(versionList));
                     return true;
                 }
             }
@@ -379,7 +379,7 @@ namespace ZenleLia.Helper
             if (!File.Exists(RehabilitationServerVersionPath)) { File.Create(RehabilitationServerVersionPath).Dispose(); }
             using (StreamWriter sw = new StreamWriter(RehabilitationServerVersionPath))
             {
-                sw.Write(Newtonsoft.Json.JsonConvert.SerializeObject(list));
+                sw.Write(JsonConvert.SerializeObject(list));
                 return true;
             }
         }
@@ -431,7 +431,7 @@ string productFolderPath = "pack://application:,,,/ZenleLia;component/Resources/
                 "Early-Language Stage: Non-verbal Communication Provides 384 core words for rehabilitation training.",
                 "Interventions for Early Speech Disorders Provides comprehension and communication training for basic words, core nouns & verbs, numerals and adjectives.",
            };
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < NameList.Count; i++)
             {
                 DtoRehabilitation rehab = new DtoRehabilitation();
                 rehab.ID = IDList[i];
@@ -448,7 +448,7 @@ string productFolderPath = "pack://application:,,,/ZenleLia;component/Resources/
             {
                 sw.Write(JsonConvert.SerializeObject(items));
             }
-            return items ?? new List<DtoRehabilitation>();
+            return items;
         }
 
         public static List<RehabilitationVersion> GetRehabilitationServerVersion()

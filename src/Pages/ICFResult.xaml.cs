@@ -11,7 +11,7 @@ namespace ZenleLia.Pages
     /// <summary>
     /// ICFResult.xaml 的交互逻辑
     /// </summary>
-    public partial class ICFResult : System.Windows.Controls.Page
+    public partial class ICFResult : Page
     {
         public ICFResult()
         {
@@ -29,13 +29,13 @@ namespace ZenleLia.Pages
             for (int i = 0; i < grid_up.Children.Count; i++)
             {
                 if (grid_up.Children[i].GetType().Name == "StackPanel")
-                    ((System.Windows.Controls.StackPanel)grid_up.Children[i]).Visibility = Visibility.Collapsed;
+                    ((StackPanel)grid_up.Children[i]).Visibility = Visibility.Collapsed;
             }
             //下边的指标
             for (int i = 0; i < grid_down.Children.Count; i++)
             {
                 if (grid_down.Children[i].GetType().Name == "StackPanel")
-                    ((System.Windows.Controls.StackPanel)grid_down.Children[i]).Visibility = Visibility.Collapsed;
+                    ((StackPanel)grid_down.Children[i]).Visibility = Visibility.Collapsed;
             }
         }
 

@@ -21,16 +21,14 @@ namespace ZenleLia.Pages
         {
             InitializeComponent();
 
-            ThreadStart starter = new ThreadStart(UpdateUI);
-            Thread thread = new Thread(starter);
-            thread.Start();
+            new Thread(UpdateUI).Start();
         }
         public List<string> repairItem = new List<string>();
         private int testRun;//每次点击 Test 或 Cancel 加一，之前的检测不再更新界面
         public void UpdateUI()
         {
             int run = testRun;
-            System.Threading.Thread.Sleep(2000);
+            Thread.Sleep(2000);
             DelegateUpdate(() =>
             {
                 if (run != testRun) return;
@@ -40,58 +38,50 @@ namespace ZenleLia.Pages
                 if (objSubKey != null)
                 {
                     btn_Flash.Content = "";
-                    Style buttonStyle = (Style)FindResource("NormalButton");
-                    btn_Flash.Style = buttonStyle;
+                    btn_Flash.Style = (Style)FindResource("NormalButton");
                 }
                 else
                 {
                     repairItem.Add("Flash");
                     btn_Flash.Content = "Repair";
-                    Style buttonStyle = (Style)FindResource("RedButtionStyle");
-                    btn_Flash.Style = buttonStyle;
+                    btn_Flash.Style = (Style)FindResource("RedButtionStyle");
                 }
                 RegistryKey vc64 = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\DevDiv\VC\Servicing");
                 vc64?.Close();
                 if (vc64 != null)
                 {
                     btn_VC.Content = "";
-                    Style buttonStyle = (Style)FindResource("NormalButton");
-                    btn_VC.Style = buttonStyle;
+                    btn_VC.Style = (Style)FindResource("NormalButton");
                 }
                 else
                 {
                     repairItem.Add("VC");
                     btn_VC.Content = "Repair";
-                    Style buttonStyle = (Style)FindResource("RedButtionStyle");
-                    btn_VC.Style = buttonStyle;
+                    btn_VC.Style = (Style)FindResource("RedButtionStyle");
                 }
                 int broad = AudioDeviceHelper.GetAudioPlayDeviceCount();
                 int record = AudioDeviceHelper.GetAudioRecordDeviceCount();
                 if (broad > 0)
                 {
                     btn_Broad.Content = "";
-                    Style buttonStyle = (Style)FindResource("NormalButton");
-                    btn_Broad.Style = buttonStyle;
+                    btn_Broad.Style = (Style)FindResource("NormalButton");
                 }
                 else
                 {
                     repairItem.Add("AudioPlay");
                     btn_Broad.Content = "Repair";
-                    Style buttonStyle = (Style)FindResource("RedButtionStyle");
-                    btn_Broad.Style = buttonStyle;
+                    btn_Broad.Style = (Style)FindResource("RedButtionStyle");
                 }
                 if (record > 0)
                 {
                     btn_Record.Content = "";
-                    Style buttonStyle = (Style)FindResource("NormalButton");
-                    btn_Record.Style = buttonStyle;
+                    btn_Record.Style = (Style)FindResource("NormalButton");
                 }
                 else
                 {
                     repairItem.Add("AudioRecord");
                     btn_Record.Content = "Repair";
-                    Style buttonStyle = (Style)FindResource("RedButtionStyle");
-                    btn_Record.Style = buttonStyle;
+                    btn_Record.Style = (Style)FindResource("RedButtionStyle");
                 }
 
                 if (repairItem.Count < 1)
@@ -105,8 +95,7 @@ namespace ZenleLia.Pages
                     text_info.Text = "Background Check Complete! " + repairItem.Count + " items needs repairing.";
                 }
                 btn_Test.Content = "Test";
-                Style buttonStyle1 = (Style)FindResource("GreenButtionStyle");
-                btn_Test.Style = buttonStyle1;
+                btn_Test.Style = (Style)FindResource("GreenButtionStyle");
                 TaskBar.Visibility = Visibility.Hidden;
             });
         }
@@ -120,19 +109,15 @@ namespace ZenleLia.Pages
                 text_info.Foreground = new SolidColorBrush(Colors.Black);
                 text_info.Text = "Testing...";
                 btn_Test.Content = "Cancel";
-                Style buttonStyle = (Style)FindResource("RedButtionStyle");
-                btn_Test.Style = buttonStyle;
+                btn_Test.Style = (Style)FindResource("RedButtionStyle");
                 TaskBar.Visibility = Visibility.Visible;
 
-                ThreadStart starter = new ThreadStart(UpdateUI);
-                Thread thread = new Thread(starter);
-                thread.Start();
+                new Thread(UpdateUI).Start();
             }
             else
             {
                 btn_Test.Content = "Test";
-                Style buttonStyle = (Style)FindResource("GreenButtionStyle");
-                btn_Test.Style = buttonStyle;
+                btn_Test.Style = (Style)FindResource("GreenButtionStyle");
                 TaskBar.Visibility = Visibility.Hidden;
             }
 
