@@ -24,7 +24,7 @@ namespace ZenleLia.Helper
         #endregion
 
 
-        #region 窗口运动动画
+        #region 窗口显示
         [DllImport("User32.dll")]
         private static extern bool ShowWindowAsync(IntPtr hWnd, int cmdShow);
         [DllImport("User32.dll")]
@@ -33,7 +33,7 @@ namespace ZenleLia.Helper
         #endregion
 
         /// <summary>
-        /// 折射启动已存在进程
+        /// 结束同一账户下已运行的本程序进程，并把本程序窗口显示到前端
         /// </summary>
         public static void KillSameProcess()
         {

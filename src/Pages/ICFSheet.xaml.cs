@@ -166,7 +166,7 @@ namespace ZenleLia.Pages
         }
         #endregion
 
-        #region Common medthod
+        #region Common method
         /// <summary>
         /// 检查用户信息
         /// </summary>
