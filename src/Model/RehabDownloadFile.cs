@@ -15,7 +15,7 @@ namespace ZenleLia.Model
     public class RehabDownloadFile
     {
         private readonly string _Name;
-        private readonly string _ConfigPath;//正在下载的链接
+        private readonly string _ConfigPath;//下载配置文件，存放正在下载的链接
         private readonly List<string> _Urls;
         private readonly Action<float, long> _Progress;
         private readonly string _ProductPath;//产品目录
